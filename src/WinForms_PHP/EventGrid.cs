@@ -69,7 +69,7 @@ namespace WinForms_PHP
 
 					// The label is read before the entries are rebuilt so the default event is
 					// chosen only when the selected row actually changed.
-					var oldLabel = SelectedGridItem.Label;
+					var oldLabel = SelectedGridItem?.Label;
 					Items.Clear();
 					foreach (EventDescriptor ed in TypeDescriptor.GetEvents(so))
 					{
@@ -80,7 +80,7 @@ namespace WinForms_PHP
 					}
 					Refresh();
 
-					var newLog = SelectedGridItem.Label;
+					var newLog = SelectedGridItem?.Label;
 					if (newLog != oldLabel)
 					{
 						// The grid view's entries are reached through its non-public
