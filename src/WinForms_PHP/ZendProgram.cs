@@ -52,7 +52,6 @@ namespace WinForms_PHP
                 if (i + 2 < parts.Length)
                     FlexibleMessageBox.Show(parts[i + 2], parts[i + 1]);
             }
-            Console.Out.Flush();
         }
     }
 }
