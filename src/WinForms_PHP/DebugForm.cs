@@ -101,7 +101,7 @@ namespace WinForms_PHP
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 StreamWriter sw = new StreamWriter(dlg.FileName, false);
-                sw.WriteLine(richTextBoxFixed1.Text);
+                sw.Write(richTextBoxFixed1.Text);
                 sw.Close();
 
                 // Setting OpenedFile reloads the box from the file just written, and later saves
@@ -121,7 +121,7 @@ namespace WinForms_PHP
             }
 
             StreamWriter sw = new StreamWriter(of, false);
-            sw.WriteLine(richTextBoxFixed1.Text);
+            sw.Write(richTextBoxFixed1.Text);
             sw.Close();
         }
 

@@ -36,9 +36,9 @@ namespace WinForms_PHP
 			base.SelectedObject = Items;
 			Controls[2].DoubleClick += (sender, e) =>
 			{
-				// The cast assumes every row in this grid comes from a CustomProperty descriptor,
-				// which holds while Items is the selected object.
-				CustomProperty cp = (SelectedGridItem.PropertyDescriptor as CustomProperty.CustomPropertyDescriptor).CustomProperty;
+				// Only event rows hold a CustomProperty descriptor; a category header or empty space does nothing.
+				CustomProperty cp = (SelectedGridItem?.PropertyDescriptor as CustomProperty.CustomPropertyDescriptor)?.CustomProperty;
+				if (cp == null) return;
 				EventClickEventArgs er = new EventClickEventArgs(cp);
 
 				OnEventClick(er);

@@ -23,7 +23,7 @@ namespace WinForms_PHP
         public event TestEventHandler TestEvent;
         public void CallEvent()
         {
-            String retVal = TestEvent(this, EventArgs.Empty);
+            String retVal = TestEvent?.Invoke(this, EventArgs.Empty);
             MessageBox.Show(retVal);
         }
         public void test(long val)

@@ -26,6 +26,8 @@ namespace WinForms_PHP.Tests
             string[] box = Assert.Single(Boxes.Shown(test.CallEvent));
 
             Assert.Equal("from handler", box[1]);
+
+            Assert.Single(Boxes.Shown(new TestClass().CallEvent));
         }
     }
 }

@@ -74,7 +74,7 @@ namespace WinForms_PHP.Tests
                 Box(form).Text = "echo 6;";
                 Boxes.Call(form, "MenuItem3_Click", form, EventArgs.Empty);
 
-                Assert.Equal("echo 6;" + Environment.NewLine, File.ReadAllText(path));
+                Assert.Equal("echo 6;", File.ReadAllText(path));
             }
             File.Delete(path);
         }

@@ -62,6 +62,12 @@ namespace WinForms_PHP.Tests
             answer = null;
             Boxes.Call(view, "OnDoubleClick", EventArgs.Empty);
             Assert.Equal("button1_Click", grid.getEventByName("Click").Value);
+
+            // A category header is no event row: the double-click does nothing.
+            answer = "header";
+            grid.SelectedGridItem = grid.SelectedGridItem.Parent;
+            Boxes.Call(view, "OnDoubleClick", EventArgs.Empty);
+            Assert.Equal("button1_Click", grid.getEventByName("Click").Value);
         }
 
         [Fact]
