@@ -23,12 +23,11 @@ namespace WinForms_PHP
 	{
 		public delegate void EventClickEventHandler(Object sender, EventClickEventArgs e);
 
-		private FieldInfo gv = typeof(PropertyGrid).GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic);
+		private FieldInfo gridViewField = typeof(PropertyGrid).GetField("gridView", BindingFlags.Instance | BindingFlags.NonPublic);
 		public event EventClickEventHandler EventClick;
-		private object so;
-		private Object[] sos = new Object[1];
+		private object selectedObject;
+		private Object[] selectedObjects = new Object[1];
 
-		private PropertyDescriptorCollection pdc = new PropertyDescriptorCollection(null);
 		private CustomPropertyCollection Items = new CustomPropertyCollection();
 
 		public EventGrid()
@@ -54,24 +53,24 @@ namespace WinForms_PHP
 
 		public new object SelectedObject
 		{
-			get { return so; }
+			get { return selectedObject; }
 			set
 			{
 				try
 				{
 					// A new one-element array is built only when the object differs, so
 					// SelectedObjects set just before keeps the array it was given.
-					if (sos[0] != value) sos = new object[] { value };
-					so = value;
+					if (selectedObjects[0] != value) selectedObjects = new object[] { value };
+					selectedObject = value;
 
-					Items.propObj = so;
+					Items.propObj = selectedObject;
 					Items.eg = this;
 
 					// The label is read before the entries are rebuilt so the default event is
 					// chosen only when the selected row actually changed.
 					var oldLabel = SelectedGridItem?.Label;
 					Items.Clear();
-					foreach (EventDescriptor ed in TypeDescriptor.GetEvents(so))
+					foreach (EventDescriptor ed in TypeDescriptor.GetEvents(selectedObject))
 					{
 						CustomProperty cp = new CustomProperty(ed.Name, "", ed.IsBrowsable, ed.Category, ed.Description, true);
 						cp.CustomEditor = new EGEditor();
@@ -80,22 +79,22 @@ namespace WinForms_PHP
 					}
 					Refresh();
 
-					var newLog = SelectedGridItem?.Label;
-					if (newLog != oldLabel)
+					var newLabel = SelectedGridItem?.Label;
+					if (newLabel != oldLabel)
 					{
 						// The grid view's entries are reached through its non-public
 						// GetAllGridEntries method, because the public grid exposes only the
 						// selected item.
-						var grdMthd = gv.GetValue(this).GetType().GetMethod("GetAllGridEntries", BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { }, null);
-						var grdItems = grdMthd.Invoke(gv.GetValue(this), new object[] { }) as GridItemCollection;
+						var getAllGridEntries = gridViewField.GetValue(this).GetType().GetMethod("GetAllGridEntries", BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { }, null);
+						var gridEntries = getAllGridEntries.Invoke(gridViewField.GetValue(this), new object[] { }) as GridItemCollection;
 
 						// An object without a default event, or an empty selection, throws a null
 						// reference here, which the catch below swallows.
-						if (grdItems[TypeDescriptor.GetDefaultEvent(so).Name] != null)
-							SelectedGridItem = grdItems[TypeDescriptor.GetDefaultEvent(so).Name];
+						if (gridEntries[TypeDescriptor.GetDefaultEvent(selectedObject).Name] != null)
+							SelectedGridItem = gridEntries[TypeDescriptor.GetDefaultEvent(selectedObject).Name];
 					}
 				}
-				catch (NullReferenceException n)
+				catch (NullReferenceException)
 				{
 					return;
 				}
@@ -104,10 +103,10 @@ namespace WinForms_PHP
 
 		public new object[] SelectedObjects
 		{
-			get { return sos; }
+			get { return selectedObjects; }
 			set
 			{
-				sos = value;
+				selectedObjects = value;
 				// An empty array throws here; only the first object is shown.
 				SelectedObject = value[0];
 			}
