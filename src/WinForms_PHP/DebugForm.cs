@@ -15,7 +15,7 @@ namespace WinForms_PHP
         /// Path of the current file. It stays null until a file is opened or saved, and while null,
         /// Save acts as Save As.
         /// </summary>
-        private string of;
+        private string openedFile;
         private IContainer components;
         private FlexibleMessageBox.RichTextBoxFixed richTextBoxFixed1;
         private Button button1;
@@ -71,7 +71,7 @@ namespace WinForms_PHP
         {
             set
             {
-                of = value;
+                openedFile = value;
 
                 if (File.Exists(value))
                 {
@@ -114,13 +114,13 @@ namespace WinForms_PHP
 
         private void MenuItem3_Click(object sender, EventArgs e)
         {
-            if (of == null)
+            if (openedFile == null)
             {
                 MenuItem4_Click(sender, e);
                 return;
             }
 
-            StreamWriter sw = new StreamWriter(of, false);
+            StreamWriter sw = new StreamWriter(openedFile, false);
             sw.Write(richTextBoxFixed1.Text);
             sw.Close();
         }
