@@ -150,7 +150,7 @@ namespace ManagedPropertyGrid
                     // Visible entries get a descriptor, so hidden ones cannot be found by name
                     // through Properties.
                     Properties.Add(
-                        (PropertyDescriptor)FormDesigner5.generateDescriptor(prop));
+                        FormDesigner5.generateDescriptor(prop));
                 }
             }
 
